@@ -8,6 +8,7 @@ public class Enemies_Health : MonoBehaviour {
 
 	public GameObject health;
 	public GameObject Blast;
+	public bool Comp;
 
 	void Start () {
 	}
@@ -29,6 +30,9 @@ public class Enemies_Health : MonoBehaviour {
 			if (health.transform.localPosition.x <= -0.306)
 			{
 				health.transform.localScale = new Vector3(-0.0009687036f,0,0);
+				if (Comp) {
+					PlayerPrefs.SetString("Comp","true");
+				}
 				Instantiate(Blast,transform.position,transform.rotation);
 				Destroy(this.gameObject,0.25f);
 			}

@@ -251,7 +251,7 @@ public class GameManager : MonoBehaviour {
 			PlayerPrefs.SetString("NextUnlock5","true");
 			Application.LoadLevel(0);
 		}
-		if(PlayerPrefs.GetInt("Level5") == 5)
+		if(PlayerPrefs.GetInt("Level") == 5)
 		{
 			PlayerPrefs.SetInt("level",6);
 			PlayerPrefs.SetString("Next","true");
