@@ -96,7 +96,6 @@ public static class Program
 		menu.Loading = Make("Loading", canvas, false);
 		menu.Setting = Make("Setting", canvas, false);
 		Make("On", menu.Setting).AddComponent<Image>();
-		Make("Off", menu.Setting).AddComponent<Image>();
 		menu.SoundOn = new Sprite { name = "SoundOn" };
 		menu.SoundOff = new Sprite { name = "SoundOff" };
 	}

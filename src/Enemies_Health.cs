@@ -20,7 +20,7 @@ public class Enemies_Health : MonoBehaviour {
 	{
 		if (PlayerPrefs.GetInt("Level") == 1 || PlayerPrefs.GetInt("Level") == 3 || PlayerPrefs.GetInt("Level") == 4 || PlayerPrefs.GetInt("Level") == 5) {
 		
-		if (col.gameObject.tag == "Player") {
+		if (col.gameObject.tag == "Player" && health.transform.localPosition.x > -0.306) {
 
 			// Scale and position drop together, about two to one, so the bar shrinks from one end;
 			// the death check reads position, not scale.
@@ -41,7 +41,7 @@ public class Enemies_Health : MonoBehaviour {
 		 }
 
 		if ( PlayerPrefs.GetInt("Level") == 2) {
-			if (col.gameObject.tag == "Player") {
+			if (col.gameObject.tag == "Player" && health.transform.localPosition.x > -0.286) {
 
 			// Level 2 uses bigger steps and a higher threshold, so its enemies die after fewer
 			// hits than in levels 1, 3, 4 and 5.

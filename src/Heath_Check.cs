@@ -17,6 +17,8 @@ public class Heath_Check : MonoBehaviour {
 	}
 	void OnCollisionEnter(Collision col)
 	{
+		// A dead player only waits to be destroyed; a further collision must not set "fail" or blast again.
+		if (health.transform.localPosition.x <= -0.356) return;
 		// GameObject.Find only returns active objects, so this reads which level root GameManager
 		// enabled.
 		if(GameObject.Find("Level_1") || GameObject.Find("Level_2"))

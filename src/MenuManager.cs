@@ -72,7 +72,7 @@ public class MenuManager : MonoBehaviour {
 			Setting.transform.FindChild ("On").GetComponent<Image> ().sprite = SoundOff;
 		} else {
 			AudioListener.pause = false;
-			Setting.transform.FindChild ("Off").GetComponent<Image> ().sprite = SoundOn;
+			Setting.transform.FindChild ("On").GetComponent<Image> ().sprite = SoundOn;
 		}
 	}
 

@@ -55,7 +55,7 @@ public class GameTests
 	{
 		string Sprite(string image) => Menu("Setting").Find(image).GetComponent<Image>().sprite?.name;
 		Assert.False(AudioListener.pause);
-		Assert.Equal("SoundOn", Sprite("Off"));
+		Assert.Equal("SoundOn", Sprite("On"));
 		Do("click SoundButtonClick");
 		Assert.Equal(0, PlayerPrefs.GetInt("SOUND"));
 		Assert.True(AudioListener.pause);
